@@ -1,0 +1,20 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ControlLibrary
+{
+    /// <summary>
+    /// 直线控件: 以前景色横穿控件画一条线
+    /// </summary>
+    public class UILine : Control
+    {
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            using (Pen pen = new Pen(ForeColor))
+            {
+                e.Graphics.DrawLine(pen, 0, Height / 2, Width, Height / 2);
+            }
+        }
+    }
+}
