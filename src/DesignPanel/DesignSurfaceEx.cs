@@ -15,6 +15,8 @@ namespace DesignPanel
     {
         private const int WM_KEYDOWN = 0x0100;
         private const int WM_KEYUP = 0x0101;
+        private const int WM_LBUTTONDOWN = 0x0201;
+        private const int WM_RBUTTONDOWN = 0x0204;
         private const int WM_RBUTTONUP = 0x0205;
 
         private readonly ViewContainer m_theContainer = new ViewContainer();
@@ -118,17 +120,23 @@ namespace DesignPanel
         #region 消息过滤
         public bool PreFilterMessage(ref Message m)
         {
-            if (m.Msg != WM_KEYDOWN && m.Msg != WM_KEYUP && m.Msg != WM_RBUTTONUP)
+            if (m.Msg != WM_KEYDOWN && m.Msg != WM_KEYUP && m.Msg != WM_LBUTTONDOWN && m.Msg != WM_RBUTTONDOWN && m.Msg != WM_RBUTTONUP)
             {
                 return false;
             }
             Control target = Control.FromHandle(m.HWnd);
-            if (target == null || !m_theContainer.Contains(target))
+            if (target == null || (target != m_theContainer && !m_theContainer.Contains(target)))
             {
                 return false;
             }
 
-            if (m.Msg == WM_RBUTTONUP)
+            if (m.Msg == WM_KEYDOWN || m.Msg == WM_KEYUP)
+            {
+                KeyEventArgs e = new KeyEventArgs((Keys)m.WParam.ToInt32() | Control.ModifierKeys);
+                m_theContainer.RaiseKeyEvent(m.Msg == WM_KEYDOWN, e);
+                return true;
+            }
+            else if (m.Msg == WM_RBUTTONUP)
             {
                 int lParam = m.LParam.ToInt32();
                 Point ptTarget = new Point((short)(lParam & 0xFFFF), (short)(lParam >> 16));
@@ -139,8 +147,8 @@ namespace DesignPanel
             }
             else
             {
-                KeyEventArgs e = new KeyEventArgs((Keys)m.WParam.ToInt32() | Control.ModifierKeys);
-                m_theContainer.RaiseKeyEvent(m.Msg == WM_KEYDOWN, e);
+                // 单击设计界面时取得焦点, 以接收按键
+                m_theContainer.Focus();
             }
             return false;
         }

@@ -459,7 +459,7 @@ namespace WinFormDesigner
                     treeView.SelectedNode = newNode;
                 }
             }
-            else if (node.Parent != m_theRootNode)
+            else if (node.Parent != m_theRootNode && parentNode != null)
             {
                 TreeNodeEx oldParent = node.Parent as TreeNodeEx;
                 //node已经有父节点了
