@@ -73,6 +73,13 @@ namespace WinFormDesigner.Tests
                 Control checkBox = d.Place("CheckBox", panel, 10, 10);
                 Assert.Same(panel, checkBox.Parent);
                 Assert.Equal("CheckBox", d.FormNode.Nodes[1].Nodes.Cast<TreeNode>().Single().Text);
+
+                Control line = d.Place("UILine", root, 20, 200);
+                using (Bitmap bitmap = new Bitmap(line.Width, line.Height))
+                {
+                    line.DrawToBitmap(bitmap, new Rectangle(Point.Empty, line.Size));
+                    Assert.Equal(line.ForeColor.ToArgb(), bitmap.GetPixel(line.Width / 2, line.Height / 2).ToArgb());
+                }
             }
         }
 

@@ -8,6 +8,16 @@ namespace ControlLibrary
     /// </summary>
     public class UILine : Control
     {
+        public UILine()
+        {
+            ResizeRedraw = true;
+        }
+
+        protected override Size DefaultSize
+        {
+            get { return new Size(100, 10); }
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
