@@ -71,17 +71,22 @@ namespace WinFormDesigner.Tests
             Send(target, 0x0202, x, y);
         }
 
-        private static void Send(Control target, int msg, int x, int y)
+        private void Send(Control target, int msg, int x, int y)
         {
             Message m = Message.Create(target.Handle, msg, (IntPtr)(msg == 0x0201 ? 1 : 0), (IntPtr)((y << 16) | x));
-            target.WindowTarget.OnMessage(ref m);
+            if (!((IMessageFilter)Surface).PreFilterMessage(ref m))
+            {
+                target.WindowTarget.OnMessage(ref m);
+            }
         }
 
         /// <summary>
-        /// 按键经设计界面的消息过滤器送出
+        /// 按键经设计界面的消息过滤器送到有焦点的控件
         /// </summary>
-        public void Key(Control target, Keys key)
+        public void Key(Keys key)
         {
+            Control target = Surface.DesignContainer;
+            Assert.True(target.Focused);
             foreach (int msg in new int[] { 0x0100, 0x0101 })
             {
                 Message m = Message.Create(target.Handle, msg, (IntPtr)key, IntPtr.Zero);

@@ -129,17 +129,17 @@ namespace WinFormDesigner.Tests
                 Control button = d.Place("Button", root, 20, 20);
                 Point start = button.Location;
 
-                d.Key(button, Keys.Right);
-                d.Key(button, Keys.Down);
-                d.Key(button, Keys.Down);
-                d.Key(button, Keys.Left);
-                d.Key(button, Keys.Left);
-                d.Key(button, Keys.Up);
+                d.Key(Keys.Right);
+                d.Key(Keys.Down);
+                d.Key(Keys.Down);
+                d.Key(Keys.Left);
+                d.Key(Keys.Left);
+                d.Key(Keys.Up);
                 Assert.Equal(new Point(start.X - 1, start.Y + 1), button.Location);
 
                 d.Surface.Selections.SetSelectedComponents(new object[] { root });
                 Point rootStart = root.Location;
-                d.Key(root, Keys.Right);
+                d.Key(Keys.Right);
                 Assert.Equal(rootStart, root.Location);
             }
         }
@@ -154,7 +154,7 @@ namespace WinFormDesigner.Tests
                 Control button = d.Place("Button", root, 20, 20);
                 Control label = d.Place("Label", root, 20, 80);
 
-                d.Key(label, Keys.Delete);
+                d.Key(Keys.Delete);
                 Assert.True(label.IsDisposed);
                 Assert.Equal(new[] { "Button" }, d.FormNode.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
