@@ -191,6 +191,7 @@ namespace DesignPanel
             }
             else if (id == StandardCommands.BringToFront || id == StandardCommands.SendToBack)
             {
+                IComponentChangeService changeService = GetService(typeof(IComponentChangeService)) as IComponentChangeService;
                 foreach (Control ctrl in controls)
                 {
                     if (id == StandardCommands.BringToFront)
@@ -201,7 +202,6 @@ namespace DesignPanel
                     {
                         ctrl.SendToBack();
                     }
-                    IComponentChangeService changeService = GetService(typeof(IComponentChangeService)) as IComponentChangeService;
                     changeService.OnComponentChanged(ctrl.Parent, TypeDescriptor.GetProperties(ctrl.Parent)["Controls"], null, null);
                 }
             }
