@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -101,6 +102,11 @@ namespace WinFormDesigner.Tests
 
                 d.Tree.SelectedNode = d.FormNode;
                 Assert.DoesNotContain(label, d.Surface.Selections.GetSelectedComponents().Cast<object>());
+
+                Control created = (Control)d.Surface.Host.CreateComponent(typeof(Button));
+                d.Surface.Selections.SetSelectedComponents(new object[] { created }, SelectionTypes.Replace);
+                Assert.Equal(new object[] { created }, d.Grid.SelectedObjects);
+                Assert.Same(d.FormNode, d.Tree.SelectedNode);
             }
         }
 

@@ -546,8 +546,11 @@ namespace WinFormDesigner
                     if (curCtrl != null)
                     {
                         TreeNodeEx curNode = FindTreeNode(m_theRootNode, curCtrl.Handle);
-                        curNode.Parent.Expand();
-                        treeView.SelectedNode = curNode;
+                        if (curNode != null)
+                        {
+                            curNode.Parent.Expand();
+                            treeView.SelectedNode = curNode;
+                        }
                     }
                 }
             }
