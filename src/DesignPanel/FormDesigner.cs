@@ -27,7 +27,7 @@ namespace DesignPanel
         /// <summary>
         /// 创建设计界面并加载根控件
         /// </summary>
-        public void InitSerface(DesignType type)
+        public void InitSurface(DesignType type)
         {
             m_theSurface = new DesignSurfaceEx();
             m_theSurface.BeginLoad(type == DesignType.Form ? typeof(Form) : typeof(UserControl));

@@ -157,7 +157,7 @@ namespace WinFormDesigner
                 newPage.Text = frmSetName.DesignerName;
 
 
-                designer.InitSerface(type);
+                designer.InitSurface(type);
 
                 formContainer.Controls.Add(newPage);
                 ControlListService listService = designer.Surface.GetDesignService(typeof(IToolboxService)) as ControlListService;
@@ -512,11 +512,11 @@ namespace WinFormDesigner
             {
                 BuildContextMenu();
             }
-            FormDesigner desiner = ActiveDesigner;
-            if (desiner != null)
+            FormDesigner designer = ActiveDesigner;
+            if (designer != null)
             {
                 ArrayList selectedComponents = new ArrayList();
-                selectedComponents.AddRange(desiner.Surface.Selections.GetSelectedComponents());
+                selectedComponents.AddRange(designer.Surface.Selections.GetSelectedComponents());
 
                 if (selectedComponents.Count == 1)
                 {
@@ -525,7 +525,7 @@ namespace WinFormDesigner
                 else if (selectedComponents.Count > 1)
                 {
                 }
-                m_theMainContextMenu.Show(desiner, ptClient);
+                m_theMainContextMenu.Show(designer, ptClient);
             }
         }
 
