@@ -444,7 +444,6 @@ namespace WinFormDesigner
             {
                 parentNode = FindTreeNode(m_theRootNode, ctrl.Parent.Handle);
             }
-            FormDesigner curDesigner = ActiveDesigner;
             if (node == null)
             {
                 if (parentNode == null)
@@ -464,7 +463,7 @@ namespace WinFormDesigner
                 TreeNodeEx oldParent = node.Parent as TreeNodeEx;
                 //node已经有父节点了
                 //不需要重新父化
-                if ((oldParent.TheRefCtrl == parentNode.TheRefCtrl))
+                if (oldParent.TheRefCtrl == parentNode.TheRefCtrl)
                 {
                 }
                 else
